@@ -117,7 +117,7 @@ namespace TDAL
             if (sourceno > qNumber) trueqNo = sourceno % qNumber;
             // An exact multiple would give 0, which getPaperComplete treats as a missing question,
             // so it wraps to the last number instead.
-            if (trueqNo == 0) trueqNo = qNumber;
+            if (trueqNo == 0 && sourceno > 0) trueqNo = qNumber;
 
             return trueqNo;
         }

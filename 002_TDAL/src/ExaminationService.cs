@@ -88,7 +88,7 @@ namespace TDAL
             // therefore eNo+1.
             if (eNo >= CommonData.AllExamList.Count) return null;
             Examination mExam = CommonData.AllExamList[eNo];
-            if (CommonData.examType == examType.serTeacher)
+            if (CommonData.examType == examType.jiao)
             {
                 // This renames the shared cached entry itself, so the change persists in
                 // AllExamList.
@@ -178,7 +178,7 @@ namespace TDAL
             else
             {
                 mExam.eName = "模拟考场" + (examNo + 1);
-                if (CommonData.examType == examType.serTeacher)
+                if (CommonData.examType == examType.jiao)
                 {
                     mExam.eName = "全真考试" + (examNo + 1);
                 }

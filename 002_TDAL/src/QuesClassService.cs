@@ -330,6 +330,27 @@ namespace TDAL
             return false;
         }
 
+        /// <summary>
+        /// All marked questions of every class, with the class name and the question's title.
+        /// </summary>
+        public static List<SignQuesSim> getAllSignQuess()
+        {
+            List<SignQuesSim> qlist = new List<SignQuesSim>();
+            foreach (QuesClass qc in CommonData.AllQClassList)
+            {
+                foreach (string qno in GetSignListByClass(qc.qClass))
+                {
+                    // The sign file may start with a comma, which leaves an empty piece.
+                    int qNo = StringOper.ObjectToInt(qno);
+                    if (qNo == 0) continue;
+                    Question q = IsChoiceQues(qc.qClass) ? QuestionService.GetChoiceByQnoClassXml(qc.qClass, qNo)
+                        : (Question)QuestionService.GetOprationInfoNoFile(qc.qClass, qNo) ?? new Question();
+                    qlist.Add(new SignQuesSim() { qNo = qNo, qClass = qc.qClass, qCName = qc.qCName, qTitle = q.qTitle, qDescription = q.qDescription });
+                }
+            }
+            return qlist;
+        }
+
         //XML创建数据表
         public int Xml2Data()
         {

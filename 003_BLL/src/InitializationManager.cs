@@ -21,14 +21,14 @@ namespace BLL
             Models.CommonData.curUser = new SysUserManager().GetUserByNo("863170666");
             // The loaded user's number is replaced with a random 6-digit one.
             Models.CommonData.curUser.userNo = StringOper.InitRandNum(6);
-            Models.CommonData.itexamUrl = "http://www.exam-updates.example/";
+            Models.CommonData.obretoUrl = "http://www.exam-updates.example/";
             //机器数据
             Models.CommonData.dataPath = Application.StartupPath + "\\zxrddata\\";
             Models.CommonData.curPC = new SysPC();
             Models.CommonData.curSubject = new SysSubjectManager().GetSysSubjectInfo();
             Models.CommonData.tmpString = "";
             Models.CommonData.frmProductExeCode = "NONE66LANGKAO863951666TL89945166";
-            Models.CommonData.frmProductGallaroStr = "863951666TL89945166NONE66LANGKAO";
+            Models.CommonData.frmProductZxrdStr = "863951666TL89945166NONE66LANGKAO";
 
             FileSystemOperation.CreateFolderIfNotExist(Application.StartupPath + "\\tmp\\");
             FileSystemOperation.CreateFolderIfNotExist(Application.StartupPath + "\\updata\\");
@@ -58,9 +58,9 @@ namespace BLL
             FileSystemOperation.WriteLog(logFile, "initset", "ksdata", "", "");
 
             string fileName = Application.StartupPath + "\\BLL.dll";
-            Models.CommonData.gallaroBllCode = new FileSystemOperation().GetMD5HashFromFile(fileName);
+            Models.CommonData.zxrdBllCode = new FileSystemOperation().GetMD5HashFromFile(fileName);
             fileName = Models.CommonData.dataPath + "zxrditdata\\288892.rar";
-            Models.CommonData.bllGallaroStr = FileSystemOperation.ReadSingleFile(fileName, "GB2312");
+            Models.CommonData.bllZxrdStr = FileSystemOperation.ReadSingleFile(fileName, "GB2312");
             Models.CommonData.curSubject = new SysSubjectManager().GetSysSubjectInfo();
             Models.CommonData.curPC = new SysCurPCManager().GetPCInfo();
             FileSystemOperation.WriteLog(logFile, "initset", "end", "", "");
@@ -161,7 +161,7 @@ namespace BLL
         /// </summary>
         public String getNewVerInfo()
         {
-            string verUrl = Models.CommonData.itexamUrl
+            string verUrl = Models.CommonData.obretoUrl
                 + "Itexam/Ver/" + Models.CommonData.kmdm;
             string verInfo = FileSystemOperation.GetTxtFromUri(verUrl, "GB2312");
             string bigVer;
@@ -172,7 +172,7 @@ namespace BLL
                 {
                     MessageBox.Show("已有新版本！\r\n最新题库版本是：" + bigVer +
                         "\r\n请及时下载安装新版本软件。");
-                    Process.Start(Models.CommonData.itexamUrl
+                    Process.Start(Models.CommonData.obretoUrl
                         + "Itexam/DownSoft/" + Models.CommonData.kmdm);
                 }
                 else
@@ -190,7 +190,7 @@ namespace BLL
 
         private void getSmallVerInfo(string bigVer)
         {
-            string verUrl = Models.CommonData.itexamUrl
+            string verUrl = Models.CommonData.obretoUrl
                 + "Itexam/SmallVer/" + Models.CommonData.kmdm;
             string verInfo = FileSystemOperation.GetTxtFromUri(verUrl, "GB2312");
             // Update info is stored only when the reply has the expected prefix.

@@ -20,7 +20,7 @@ namespace BLL
 
 
 
-            return TDAL.SignQuesService.getAllSignQuess();
+            return TDAL.QuesClassService.getAllSignQuess();
 
 
 
@@ -54,12 +54,12 @@ namespace BLL
 
         public static void AddSignByClass(string qclass, string qNo)
         {
-            TDAL.SignQuesService.AddSignByClass(qclass, qNo);
+            TDAL.QuesClassService.AddSignByClass(qclass, qNo);
         }
 
         public static void DelSignByClass(string qClass, string qNo)
         {
-            TDAL.SignQuesService.DelSignByClass(qClass, qNo);
+            TDAL.QuesClassService.DelSignByClass(qClass, qNo);
         }
 
     }
