@@ -282,7 +282,7 @@ namespace BLL
             {
                 // The trailing separator keeps a sibling such as "C:\app2" from counting as inside
                 // "C:\app". Paths that cannot be resolved count as outside.
-                string fullBase = Path.GetFullPath(baseFolder).TrimEnd('\\') + "\\";
+                string fullBase = Path.GetFullPath(baseFolder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                 string fullPath = Path.GetFullPath(path);
                 return fullPath.StartsWith(fullBase, StringComparison.OrdinalIgnoreCase);
             }
