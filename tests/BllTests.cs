@@ -168,7 +168,7 @@ public class BllTests
         string up = Application.StartupPath + "/updata/";
         foreach (string f in Directory.GetFiles(up)) File.Delete(f);
         CommonData.curSubject = new SysSubjectManager().GetSysSubjectInfo();
-        CommonData.kmdm = "offi";
+        CommonData.kmdm = StringOper.GetRightStr(SysParaManager.GetSysValue("km"), 4).ToLower();
         var init = new InitializationManager();
         CommonData.obretoUrl = "http://127.0.0.1:1/";
         Assert.Equal("error", init.getNewVerInfo());

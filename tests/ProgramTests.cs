@@ -58,6 +58,11 @@ public class ProgramTests
             Run(dir + "IxnoLin.exe", "", out seconds);
             Assert.False(File.Exists(dir + "updata/offi2024.02.zip"));
 
+            dir = PrepareUpdate(root, "noserver", sver.Replace(server.Url, "http://127.0.0.1:1/"), "2024.01");
+            Run(dir + "IxnoLin.exe", "", out seconds);
+            Assert.Contains("preupdata", File.ReadAllText(dir + "errlog.txt"));
+            Assert.InRange(seconds, 0.5, 8);
+
             dir = PrepareUpdate(root, "oldbase", sver, "2023.09");
             Run(dir + "IxnoLin.exe", "", out seconds);
             Assert.False(File.Exists(dir + "updata/offi2024.02.zip"));

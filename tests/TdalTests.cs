@@ -150,7 +150,7 @@ public class TdalTests
 
         using (var dr = MySql_Helper.GetReader(CommonData.conStringJiaoData, "SELECT fileName, md5 FROM datafile ORDER BY fileName"))
         {
-            foreach (string code in new[] { "289035", "289101", "289103", "289111" })
+            foreach (string code in new[] { "289035", "289101", "289103", "289111", "289199" })
             {
                 Assert.True(dr.Read());
                 Assert.Equal(code + ".rar", dr.GetString(0));
@@ -158,6 +158,7 @@ public class TdalTests
             }
             Assert.False(dr.Read());
         }
-        Assert.Null(MySql_Helper.GetReader("server=localhost;database=none;user id=nobody;password=x;SslMode=None", "SELECT 1"));
+        CommonData.conStringJiaoData = CommonData.conStringJiaoData.Replace("password=", "password=x");
+        Assert.Null(service.getAllQuesClassDataList());
     }
 }

@@ -8,6 +8,8 @@ namespace IxnoLin
         [STAThread]
         static void Main()
         {
+            // FrmUpdata logs a failed download with curPC's code, which no startup here sets.
+            Models.CommonData.curPC = new Models.SysPC();
             Application.Run(new FrmUpdata());
         }
     }
