@@ -46,6 +46,8 @@ public class BllTests
     {
         TestData.Fresh();
         var manager = new PaperManager();
+        manager.initDataFile();
+        Assert.Equal("[finishdatafile]", CommonData.tmpString);
         Assert.Equal(3, manager.GetCurPaperDataList(CommonData.AllExamList[1]));
         Assert.Equal(60, CommonData.remainingTime);
         Assert.Equal(600, CommonData.remainYpyeTime);
@@ -92,6 +94,7 @@ public class BllTests
 
         Assert.EndsWith("\\fs22 \\cf2 √right\\par \\cf1 ×wrong\\par \\cf0 plain\\par \\cf0\\par}", Display.Report2Rtf("√right◎×wrong◎plain"));
         Assert.Equal("", Display.Report2Rtf(""));
+        Assert.EndsWith("\\fs22 \\cf1 ×C:\\\\a\\{b\\}\\par \\cf0\\par}", Display.Report2Rtf("×C:\\a{b}"));
         Assert.EndsWith("\\fs18 \\cf1 x\\cf0  \\cf4 y\\cf0 \\cf0\\par}", new Display().txtIniToRtf("[red]x[/red] [blue]y[/blue]"));
     }
 
@@ -103,7 +106,7 @@ public class BllTests
         Assert.True(PingRule.ComPare("!>", "abc", "d"));
         Assert.True(PingRule.ComPare("L>", "abc", "ab"));
         Assert.True(PingRule.ComPare("R>", "abc", "bc"));
-        Assert.False(PingRule.ComPare("R>", "bcabc", "bc"));
+        Assert.True(PingRule.ComPare("R>", "bcabc", "bc"));
         Assert.True(PingRule.ComPare("<-", "b", "abc"));
         Assert.False(PingRule.ComPare("<-", "", "abc"));
         Assert.False(PingRule.ComPare("<L", " ", "abc"));
@@ -112,12 +115,14 @@ public class BllTests
         Assert.True(PingRule.ComPare("!=", "a", "b"));
         Assert.False(PingRule.ComPare("==", "Abc", "abc"));
         Assert.True(PingRule.ComPare("==", " Abc ", "Abc"));
+        Assert.False(PingRule.ComPare("==", null, "Abc"));
         Assert.True(PingRule.ComPare("#=", "¥1 00", "￥100"));
         Assert.True(PingRule.ComPare("=2", "b", "a::b"));
         Assert.True(PingRule.ComPare("FE", "[book1]sheet1!$a$1", "sheet1!a1"));
         Assert.False(PingRule.ComPare("T=", "a", "a"));
         Assert.True(PingRule.ComPare("ZZ", " x ", "x"));
         Assert.False(PingRule.ComPare("ZZ", "X", "x"));
+        Assert.False(PingRule.ComPare("ZZ", null, "x"));
     }
 
     [Fact]
@@ -128,9 +133,11 @@ public class BllTests
         Assert.True(PingRule.ComPare("N2", "110", "100##10"));
         Assert.True(PingRule.ComPare("D=", "201", "200"));
         Assert.False(PingRule.ComPare("D=", "203", "200"));
+        Assert.False(PingRule.ComPare("D=", "-203", "-200"));
         Assert.True(PingRule.ComPare("D=", "0", "0"));
         Assert.True(PingRule.ComPare("M=", "209", "200"));
         Assert.False(PingRule.ComPare("M=", "211", "200"));
+        Assert.False(PingRule.ComPare("M=", "-211", "-200"));
         Assert.True(PingRule.ComPare("<>", "1300", "1200::1300"));
         Assert.False(PingRule.ComPare("<>", "1350", "1200::1300"));
         Assert.True(PingRule.ComPare(">=", "5", "5"));
@@ -216,5 +223,6 @@ public class BllTests
     public void PingReportsSuccess()
     {
         Assert.Contains("Address: 127.0.0.1", new CmdOrder().GetPing("127.0.0.1"));
+        Assert.Equal("请求失败" + Environment.NewLine, new CmdOrder().GetPing("no.such.host.invalid"));
     }
 }

@@ -13,7 +13,11 @@ namespace BLL
         public string GetPing(string host)
         {
             System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
-            System.Net.NetworkInformation.PingReply pingResult = ping.Send(host);
+            System.Net.NetworkInformation.PingReply pingResult;
+            // A host that can't be resolved, or an empty one, throws; it gets the failure message.
+            try { pingResult = ping.Send(host); }
+            catch (Exception) { return "请求失败" + Environment.NewLine; }
+            finally { ping.Dispose(); }
             StringBuilder pingStringBld = new StringBuilder();
             if (pingResult.Status == System.Net.NetworkInformation.IPStatus.Success)
             {
@@ -22,9 +26,9 @@ namespace BLL
                 pingStringBld.AppendLine(string.Format(
                     "RoundTrip time: {0} ", pingResult.RoundtripTime));
                 pingStringBld.AppendLine(string.Format(
-                    "Time to live: {0} ", pingResult.Options.Ttl));
+                    "Time to live: {0} ", pingResult.Options?.Ttl));
                 pingStringBld.AppendLine(string.Format(
-                    "Don't fragment: {0} ", pingResult.Options.DontFragment));
+                    "Don't fragment: {0} ", pingResult.Options?.DontFragment));
                 pingStringBld.AppendLine(string.Format(
                     "Buffer size: {0} ", pingResult.Buffer.Length));
                 pingStringBld.AppendLine("");

@@ -41,7 +41,7 @@ namespace BLL
                         sRTF.Append("\\cf0 ");
                         break;
                 }
-                sRTF.Append(s + sEnross);
+                sRTF.Append(txtToRtf(s) + sEnross);
             }
             string sReTxt = sRTF.ToString();
             // '¤' marks picture placeholders that PICToRTF expands.
@@ -84,7 +84,8 @@ namespace BLL
             if (isPing)
             {
                 string sScore = iQuestion.uScore.ToString();
-                string sRevInfo = txtToRtf(iQuestion.uErrInfo);
+                // Backslashes are doubled here and braces escaped below, once each.
+                string sRevInfo = iQuestion.uErrInfo ?? "";
                 sRevInfo = sRevInfo.Replace("\\", "\\\\");
                 // In the grading detail, × and √ become red and green colour switches.
                 sRevInfo = sRevInfo.Replace("×", "\\cf1 ");
@@ -110,16 +111,16 @@ namespace BLL
         }
 
         /// <summary>
-        /// Bracket tags map to entries in HeadRTF's colour table. txtToRtf runs twice, so
-        /// backslashes are doubled twice. "[red]" becomes "\cf1 ", then "\\cf1 ", and the final
-        /// Replace restores "\cf1 ".
+        /// Bracket tags map to entries in HeadRTF's colour table. txtToRtf runs once, after the
+        /// tags are replaced, so "[red]" becomes "\cf1 ", then "\\cf1 ", and the final Replace
+        /// restores "\cf1 ".
         /// </summary>
         public string txtIniToRtf(string txtIni, string fontSize = "18", string rowDis = "288")
         {
             if (txtIni == null) { return ""; }
             StringBuilder sRTF = new StringBuilder();
             sRTF.Append(HeadRTF(fontSize, rowDis));
-            string txt = txtToRtf(txtIni);
+            string txt = txtIni;
             txt = txt.Replace("[red]", "\\cf1 ");
             txt = txt.Replace("[green]", "\\cf2 ");
             txt = txt.Replace("[dred]", "\\cf3 ");
@@ -162,6 +163,7 @@ namespace BLL
             RichTextBox rtb = new RichTextBox();
             rtb.Paste();
             string soRTF = Common.StringOper.DelCtrlChar(rtb.Rtf);
+            rtb.Dispose();
             return Common.StringOper.GetMidStr(soRTF, "{\\pict\\", @"\par}");
         }
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Threading;
 using Models;
@@ -36,7 +37,8 @@ namespace BLL
             // tmpString reports progress: question numbers are appended during the loop, then
             // replaced by the finish marker.
             CommonData.tmpString = "[startdatafile]";
-            foreach (CurPaper q in CommonData.curPaperList)
+            // A list still not loaded after the wait has no files to prepare.
+            foreach (CurPaper q in CommonData.curPaperList ?? new List<CurPaper>())
             {
                 if (new InitOperationManager().InitOperFile(q) > 0)
                 {

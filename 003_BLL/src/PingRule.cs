@@ -21,6 +21,8 @@ namespace BLL
             if (string.IsNullOrEmpty(uData))
             {
                 sUAnswer = "uAnwserIsSpaceOrNull";
+                // The rules that read the raw answer treat a null answer as an empty one.
+                uData = "";
             }
             else
             {
@@ -91,10 +93,10 @@ namespace BLL
                     }
                     break;
                 case "R>":
-                    // The rule passes only when the first occurrence of the answer starts at the
+                    // The rule passes only when the last occurrence of the answer starts at the
                     // length difference, which means the candidate's text ends with it.
                     icount = sUAnswer.Length - sQAnswer.Length;
-                    if (icount >= 0) { if (sUAnswer.IndexOf(sQAnswer) - icount == 0)reBool = true; };
+                    if (icount >= 0) { if (sUAnswer.LastIndexOf(sQAnswer) - icount == 0)reBool = true; };
                     break;
                 case "<-"://被包含规则
                     if (sQAnswer.IndexOf(sUAnswer) >= 0)
@@ -119,7 +121,7 @@ namespace BLL
                     break;
                 case "<R":
                     icount = sQAnswer.Length - sUAnswer.Length;
-                    if (icount >= 0) { if (sQAnswer.IndexOf(sUAnswer) - icount == 0)reBool = true; };
+                    if (icount >= 0) { if (sQAnswer.LastIndexOf(sUAnswer) - icount == 0)reBool = true; };
                     break;
                 case "!=":
                     if (sUAnswer != sQAnswer)
@@ -194,7 +196,7 @@ namespace BLL
                     if (dDenom == 0) { dDenom = dUData; }
                     if (dDenom == 0) { dDenom = 100; }
                     dDif1 = Math.Abs(dUData - dQData);
-                    if (dDif1 < 10 && (dDif1 / dDenom) < 0.01)
+                    if (dDif1 < 10 && (dDif1 / Math.Abs(dDenom)) < 0.01)
                     {
                         reBool = true;
                     }
@@ -203,7 +205,7 @@ namespace BLL
                     if (dDenom == 0) { dDenom = dUData; }
                     if (dDenom == 0) { dDenom = 100; }
                     dDif2 = Math.Abs(dUData - dWitch);
-                    if (dDif2 < 10 && (dDif2 / dDenom) < 0.01)
+                    if (dDif2 < 10 && (dDif2 / Math.Abs(dDenom)) < 0.01)
                     {
                         reBool = true;
                     }
@@ -218,7 +220,7 @@ namespace BLL
                     if (dDenom2 == 0) { dDenom2 = dUData; }
                     if (dDenom2 == 0) { dDenom2 = 100; }
                     dDif1 = Math.Abs(dUData - dQData);
-                    if (dDif1 < 50 && (dDif1 / dDenom2) < 0.05)
+                    if (dDif1 < 50 && (dDif1 / Math.Abs(dDenom2)) < 0.05)
                     {
                         reBool = true;
                     }
@@ -227,7 +229,7 @@ namespace BLL
                     if (dDenom2 == 0) { dDenom2 = dUData; }
                     if (dDenom2 == 0) { dDenom2 = 100; }
                     dDif2 = Math.Abs(dUData - dWitch);
-                    if (dDif2 < 50 && (dDif2 / dDenom2) < 0.05)
+                    if (dDif2 < 50 && (dDif2 / Math.Abs(dDenom2)) < 0.05)
                     {
                         reBool = true;
                     }
