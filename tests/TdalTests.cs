@@ -90,8 +90,7 @@ public class TdalTests
         var papers = new CurPaperService().GetCurPaperNoDataList(CommonData.AllExamList[0]);
         Assert.Equal(5, CommonData.quesCount);
         Assert.Equal(new[] { 0, 0, 0, 1, 2 }, papers.Select(p => p.qBigNo));
-        // The placeholder is a new entry, so it loses its position fields.
-        Assert.Equal(new[] { 1, 2, 0, 1, 1 }, papers.Select(p => p.qHerNo));
+        Assert.Equal(new[] { 1, 2, 3, 1, 1 }, papers.Select(p => p.qHerNo));
         Assert.Equal("单项选择题", papers[0].qBigClassName);
         Assert.Equal("判断题", papers[3].qBigClassName);
         Assert.Equal("计算机中存储数据的基本单位是", papers[0].qTitle);
@@ -109,6 +108,13 @@ public class TdalTests
 
         var nopost = new CurPaperService().GetCurPaperNoDataList(CommonData.AllExamList[1])[2];
         Assert.Equal("打开" + CommonData.userPath + "\\02下的文件ks2.txt，删除第一行", nopost.qTitle);
+
+        Assert.Equal(2, new CurPaperService().GetCurPaperNoDataList(new Examination() { eQNoList = "1,2", eClassList = "A,A,A", eValueList = "2", eTypeList = "A", eTypeNum = "3" }).Count);
+        string opFile = CommonData.dataPath + "zxrditdata/289111.rar";
+        File.WriteAllText(opFile, File.ReadAllText(opFile).Replace("<oMainFileName>ks1.txt", "<oMainFileName>EX@ab"));
+        op = new CurPaperService().GetCurPaperNoDataList(CommonData.AllExamList[0])[4];
+        Assert.Equal("ab", op.oExeFile);
+        Assert.Equal("0", op.oMainFileName);
     }
 
     [Fact]
@@ -158,6 +164,9 @@ public class TdalTests
             }
             Assert.False(dr.Read());
         }
+        File.Delete(CommonData.dataPath + "zxrditdata/289035.rar");
+        Assert.Equal(0, service.Xml2Data());
+        Assert.Equal(4, service.getAllQuesClassDataList().Count);
         CommonData.conStringJiaoData = CommonData.conStringJiaoData.Replace("password=", "password=x");
         Assert.Null(service.getAllQuesClassDataList());
     }

@@ -50,10 +50,9 @@ namespace TDAL
             string qBigTypeName;//本题大类的名称
             int qBigType = 0;
             int qHerType = 1;
-            // The loop runs over the padded class list, which here has at least as many entries as
-            // the question-number list. A class list longer than the number list makes
-            // arrayQnolist[i] go out of range.
-            for (int i = 0; i < arrayClatsslist.Count; i++)
+            // The loop runs over the question-number list; the padded class and score lists have at
+            // least as many entries, and extra classes are ignored.
+            for (int i = 0; i < arrayQnolist.Count; i++)
             {
                 // arrayqTypelist[qBigType] must exist for every question, so the counts in
                 // eTypeNum must cover the whole paper. If they fall short, qBigType runs past the
@@ -94,8 +93,8 @@ namespace TDAL
                     qHerType++;
                 }
             }
-            // The global question count is set from the built list, so it follows the padded
-            // length.
+            // The global question count is set from the built list, so it follows the
+            // question-number list.
             CommonData.quesCount = curPaperList.Count;
             return curPaperList;
         }
@@ -125,10 +124,15 @@ namespace TDAL
         /// <summary>
         /// 创建默认的题目
         /// </summary>
-        private CurPaper getDefaultCurPaper()
+        private CurPaper getDefaultCurPaper(CurPaper iPaper)
         {
             return new CurPaper()
             {
+                cNo = iPaper.cNo,
+                qBigNo = iPaper.qBigNo,
+                qBigClassName = iPaper.qBigClassName,
+                qHerNo = iPaper.qHerNo,
+                eNo = iPaper.eNo,
                 choiceA = "没有这个题目",
                 choiceB = "没有这个题目",
                 choiceC = "没有这个题目",
@@ -153,11 +157,11 @@ namespace TDAL
         /// </summary>
         private CurPaper getPaperComplete(CurPaper iPaper)
         {
-            // Number 0 yields a placeholder question in place of this entry. The placeholder loses
-            // cNo, qBigNo, qNo and eNo, because a new object is returned.
+            // Number 0 yields a placeholder question in place of this entry. The placeholder keeps
+            // the entry's position, section and exam numbers, but not its qNo.
             if (iPaper.qNo == 0)
             {
-                return getDefaultCurPaper();
+                return getDefaultCurPaper(iPaper);
             }
             else if (QuesClassService.IsChoiceQues(iPaper.qClass))
             {
@@ -182,12 +186,11 @@ namespace TDAL
             {
                 //如果是操作题
                 QOperation mQOperation = QuestionService.GetOprationInfoNoFile(iPaper.qClass, iPaper.qNo);
-                // A missing operation question or class also falls back to the placeholder, with
-                // the same loss of position fields.
-                if (mQOperation == null) return getDefaultCurPaper();
+                // A missing operation question or class also falls back to the placeholder.
+                if (mQOperation == null) return getDefaultCurPaper(iPaper);
 
                 QuesClass mQClass = QuesClassService.GetQuesClassInfoByClass(iPaper.qClass);
-                if (mQClass == null) return getDefaultCurPaper();
+                if (mQClass == null) return getDefaultCurPaper(iPaper);
 
                 iPaper.qCaption = mQOperation.qCaption;
                 iPaper.qId = mQOperation.qId;
@@ -203,11 +206,11 @@ namespace TDAL
 
                 // Main file names starting with "EX@" encode a program. The six characters after
                 // the marker are joined with a path read from a data file, and the main file
-                // becomes "0". Names shorter than nine characters throw in Substring.
+                // becomes "0". A shorter name gives the characters it has.
                 if (qOMainFileName.Length >= 3 && qOMainFileName.Substring(0, 3) == "EX@")
                 {
                     string appPath = FileSystemOperation.ReadSingleFile(CommonData.dataPath + "zxappex.zip", "GB2312");
-                    iPaper.oExeFile = qOMainFileName.Substring(3, 6) + appPath;
+                    iPaper.oExeFile = qOMainFileName.Substring(3, Math.Min(6, qOMainFileName.Length - 3)) + appPath;
                     iPaper.oMainFileName = "0";
                 }
 

@@ -357,6 +357,8 @@ namespace TDAL
             List<QuesClass> mlist = new QuesClassService().getAllQuesClassXmlList();
 
             int irows = 0;
+            // A class file that is missing or can't be read gives no classes; the table is kept.
+            if (mlist.Count == 0) return irows;
             // All rows are deleted first with no transaction, so a failure part way leaves a
             // partial table.
             string m_qSql = "DELETE FROM quesclass";
