@@ -16,10 +16,11 @@ public class ProgramTests
         var watch = Stopwatch.StartNew();
         using (Process p = Process.Start(info))
         {
-            string output = p.StandardOutput.ReadToEnd();
-            Assert.True(p.WaitForExit(60000));
+            bool exited = p.WaitForExit(60000);
+            if (!exited) p.Kill();
+            Assert.True(exited);
             seconds = watch.Elapsed.TotalSeconds;
-            return output;
+            return p.StandardOutput.ReadToEnd();
         }
     }
 
@@ -66,6 +67,10 @@ public class ProgramTests
             dir = PrepareUpdate(root, "oldbase", sver, "2023.09");
             Run(dir + "IxnoLin.exe", "", out seconds);
             Assert.False(File.Exists(dir + "updata/offi2024.02.zip"));
+            Assert.InRange(seconds, 10, 20);
+
+            dir = PrepareUpdate(root, "noaddr", sver.Replace(StringOper.GetMidStr(sver, "[addr]", "[endaddr]"), ""), "2024.01");
+            Run(dir + "IxnoLin.exe", "", out seconds);
             Assert.InRange(seconds, 10, 20);
         }
     }
