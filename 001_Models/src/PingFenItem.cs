@@ -165,14 +165,20 @@ namespace Models
             UnZipPath = UnZipPath.Replace("\\", "/") + "/DOCX" +
                     System.DateTime.Now.ToString("mmss") + Common.StringOper.InitRandNum(15) + "/";
             Common.FileSystemOperation fh = new Common.FileSystemOperation();
-            fh.UnZipFile(tmpFile, UnZipPath);
+            string fileContent;
+            try
+            {
+                fh.UnZipFile(tmpFile, UnZipPath);
 
-            string fileContent = Common.XMLHelper.ReadNodeText(Common.XMLHelper.GetRootNodeByFile(UnZipPath + "word/document.xml"), "");
-
-            // Both the copy and the unzip folder are deleted after reading, so each call starts
-            // clean.
-            Common.FileSystemOperation.DeleteFile(tmpFile);
-            Common.FileSystemOperation.DeleteFile(UnZipPath);
+                fileContent = Common.XMLHelper.ReadNodeText(Common.XMLHelper.GetRootNodeByFile(UnZipPath + "word/document.xml"), "");
+            }
+            finally
+            {
+                // Both the copy and the unzip folder are deleted after reading, or after a failed
+                // read, so each call starts clean.
+                Common.FileSystemOperation.DeleteFile(tmpFile);
+                Common.FileSystemOperation.DeleteFile(UnZipPath);
+            }
 
             return fileContent;
         }
