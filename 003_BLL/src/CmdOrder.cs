@@ -15,9 +15,18 @@ namespace BLL
             System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
             System.Net.NetworkInformation.PingReply pingResult;
             // A host that can't be resolved, or an empty one, throws; it gets the failure message.
-            try { pingResult = ping.Send(host); }
-            catch (Exception) { return "请求失败" + Environment.NewLine; }
-            finally { ping.Dispose(); }
+            try
+            {
+                pingResult = ping.Send(host);
+            }
+            catch (Exception)
+            {
+                return "请求失败" + Environment.NewLine;
+            }
+            finally
+            {
+                ping.Dispose();
+            }
             StringBuilder pingStringBld = new StringBuilder();
             if (pingResult.Status == System.Net.NetworkInformation.IPStatus.Success)
             {

@@ -78,7 +78,7 @@ namespace IxnoLin
             Common.FileSystemOperation.WriteLog(logpath, zipUpaddr, zipUppath, "", "");
             if (zipUpaddr.Length < 10)
             {
-                timer1.Enabled = true; // No address to download from: the timer closes the window as usual.
+                timer1.Enabled = true; //no address: close on the timer as usual
                 return;
             }
             try
