@@ -50,7 +50,7 @@ public class BllTests
         Assert.Equal("[finishdatafile]", CommonData.tmpString);
         Assert.Equal(3, manager.GetCurPaperDataList(CommonData.AllExamList[1]));
         Assert.Equal(60, CommonData.remainingTime);
-        Assert.Equal(600, CommonData.remainYpyeTime);
+        Assert.Equal(600, CommonData.remainTypeTime);
         manager.initDataFile();
         Assert.Equal("[finishdatafile]", CommonData.tmpString);
         string folder = CommonData.curPaperList[2].oFilePath;

@@ -20,12 +20,12 @@ namespace BLL
         {
             if (strTxt == null) { return ""; }
             if (strTxt == null || strTxt == "") { return ""; }
-            string sEnross = "\\par ";
+            string sParBreak = "\\par ";
             StringBuilder sRTF = new StringBuilder();
             sRTF.Append(HeadRTF("22", "288"));
 
-            List<string> LIST = StringOper.StrToList(strTxt, 0, '◎');
-            foreach (string s in LIST)
+            List<string> lineList = StringOper.StrToList(strTxt, 0, '◎');
+            foreach (string s in lineList)
             {
                 // The appended space keeps Substring from throwing on an empty or blank line.
                 string sSign = (s.Trim() + " ").Substring(0, 1);//2012-06-16变成空格
@@ -41,7 +41,7 @@ namespace BLL
                         sRTF.Append("\\cf0 ");
                         break;
                 }
-                sRTF.Append(txtToRtf(s) + sEnross);
+                sRTF.Append(txtToRtf(s) + sParBreak);
             }
             string sReTxt = sRTF.ToString();
             // '¤' marks picture placeholders that PICToRTF expands.
@@ -59,27 +59,27 @@ namespace BLL
         /// </summary>
         public static string InitRTFTitle(CurPaper iQuestion, bool isPing, bool isDisplayAns)
         {
-            string sEnross = "\\par ";
+            string sParBreak = "\\par ";
             StringBuilder sRTF = new StringBuilder();
             sRTF.Append(HeadRTF());
             string sTitle = iQuestion.qTitle.Replace("\\\\", "\\");
             sTitle = sTitle.Replace("\\\\", "\\");
-            sRTF.Append(txtToRtf(sTitle) + sEnross);
+            sRTF.Append(txtToRtf(sTitle) + sParBreak);
             if (iQuestion.qClass.Substring(0, 1) == "A" || iQuestion.qClass.Substring(0, 1) == "B")
             {
                 sRTF.Append("[A].");
-                sRTF.Append(txtToRtf(iQuestion.choiceA) + sEnross);
+                sRTF.Append(txtToRtf(iQuestion.choiceA) + sParBreak);
                 sRTF.Append("[B].");
-                sRTF.Append(txtToRtf(iQuestion.choiceB) + sEnross);
+                sRTF.Append(txtToRtf(iQuestion.choiceB) + sParBreak);
                 sRTF.Append("[C].");
-                sRTF.Append(txtToRtf(iQuestion.choiceC) + sEnross);
+                sRTF.Append(txtToRtf(iQuestion.choiceC) + sParBreak);
                 sRTF.Append("[D].");
-                sRTF.Append(txtToRtf(iQuestion.choiceD) + sEnross);
+                sRTF.Append(txtToRtf(iQuestion.choiceD) + sParBreak);
             }//end of :if (iQuestion.qClass.Substring(0, 1) == "A"...
             if (iQuestion.qClass.Substring(0, 1) == "C")
             {
-                sRTF.Append("[A].正确" + sEnross);
-                sRTF.Append("[B].错误" + sEnross);
+                sRTF.Append("[A].正确" + sParBreak);
+                sRTF.Append("[B].错误" + sParBreak);
             }
             if (isPing)
             {
@@ -91,15 +91,15 @@ namespace BLL
                 sRevInfo = sRevInfo.Replace("×", "\\cf1 ");
                 sRevInfo = sRevInfo.Replace("√", "\\cf2 ");
                 sRevInfo = txtToRtfNoGang(sRevInfo);
-                sRTF.Append("\\cf3 " + sEnross);
-                sRTF.Append("【评分详情】" + sEnross);
+                sRTF.Append("\\cf3 " + sParBreak);
+                sRTF.Append("【评分详情】" + sParBreak);
                 // cNo is zero-based, so 1 is added for display.
-                sRTF.Append("第" + (iQuestion.cNo + 1) + "题得分：" + sScore + sEnross
-                    + sRevInfo + sEnross);
+                sRTF.Append("第" + (iQuestion.cNo + 1) + "题得分：" + sScore + sParBreak
+                    + sRevInfo + sParBreak);
             }
             if (isDisplayAns)
             {
-                sRTF.Append("\\cf2 " + sEnross + "试题解析\\cf4 " + sEnross);
+                sRTF.Append("\\cf2 " + sParBreak + "试题解析\\cf4 " + sParBreak);
                 sRTF.Append(txtToRtf(iQuestion.qAnalysis));
             }
             string sReTxt = sRTF.ToString();

@@ -20,8 +20,8 @@ namespace BLL
             CommonData.remainingTime = parExamination.eTime;
             // An exam time of 5 or less becomes 60, and a typing time of 5 or less becomes 30.
             if (CommonData.remainingTime <= 5) { CommonData.remainingTime = 60; }
-            CommonData.remainYpyeTime = StringOper.ObjectToInt(SysParaManager.GetSysValue("typeTime"));
-            if (CommonData.remainYpyeTime <= 5) { CommonData.remainYpyeTime = 30; }
+            CommonData.remainTypeTime = StringOper.ObjectToInt(SysParaManager.GetSysValue("typeTime"));
+            if (CommonData.remainTypeTime <= 5) { CommonData.remainTypeTime = 30; }
             return CommonData.curPaperList.Count;
         }
         /// <summary>

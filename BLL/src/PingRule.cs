@@ -46,7 +46,7 @@ namespace BLL
             double dUData = Common.StringOper.ObjectToNum(sUAnswer);
             double dQData = Common.StringOper.ObjectToNum(sQAnswer);
             //任意+-偏差数
-            double dWitch = dQData;
+            double dQDataHigh = dQData;
             string strFQData = sQAnswer;
             string sRDataAny = sQAnswer;
             //1200::1300,aa##10
@@ -55,14 +55,14 @@ namespace BLL
                 strFQData = Common.StringOper.GetLeftStr(sQAnswer, "::");
                 sRDataAny = Common.StringOper.GetRightStr(sQAnswer, "::");
                 dQData = Common.StringOper.ObjectToNum(strFQData);
-                dWitch = Common.StringOper.ObjectToNum(sRDataAny);
+                dQDataHigh = Common.StringOper.ObjectToNum(sRDataAny);
             }
             else if (sQAnswer.IndexOf("##") > 0)
             {
                 strFQData = Common.StringOper.GetLeftStr(sQAnswer, "##");
                 sRDataAny = Common.StringOper.GetRightStr(sQAnswer, "##");
                 dQData = Common.StringOper.ObjectToNum(strFQData) - Common.StringOper.ObjectToNum(sRDataAny);
-                dWitch = Common.StringOper.ObjectToNum(strFQData) + Common.StringOper.ObjectToNum(sRDataAny);
+                dQDataHigh = Common.StringOper.ObjectToNum(strFQData) + Common.StringOper.ObjectToNum(sRDataAny);
             }
             double dDif1;
             double dDif2;
@@ -179,7 +179,7 @@ namespace BLL
                 case "N2":
                     // Every numeric rule fails at once for a non-numeric answer.
                     if (!bNumber) return false;
-                    if (dUData == dQData || dUData == dWitch)
+                    if (dUData == dQData || dUData == dQDataHigh)
                     {
                         reBool = true;
                     }
@@ -200,11 +200,11 @@ namespace BLL
                     {
                         reBool = true;
                     }
-                    dDenom = dWitch;
+                    dDenom = dQDataHigh;
                     //2011-07-28:修改除0的错误提示
                     if (dDenom == 0) { dDenom = dUData; }
                     if (dDenom == 0) { dDenom = 100; }
-                    dDif2 = Math.Abs(dUData - dWitch);
+                    dDif2 = Math.Abs(dUData - dQDataHigh);
                     if (dDif2 < 10 && (dDif2 / Math.Abs(dDenom)) < 0.01)
                     {
                         reBool = true;
@@ -224,11 +224,11 @@ namespace BLL
                     {
                         reBool = true;
                     }
-                    dDenom2 = dWitch;
+                    dDenom2 = dQDataHigh;
                     //2011-07-28:修改除0的错误提示
                     if (dDenom2 == 0) { dDenom2 = dUData; }
                     if (dDenom2 == 0) { dDenom2 = 100; }
-                    dDif2 = Math.Abs(dUData - dWitch);
+                    dDif2 = Math.Abs(dUData - dQDataHigh);
                     if (dDif2 < 50 && (dDif2 / Math.Abs(dDenom2)) < 0.05)
                     {
                         reBool = true;
@@ -237,7 +237,7 @@ namespace BLL
                 case "<>":
                     if (!bNumber) return false;
                     // Inclusive range, so the answer text should be written as "low::high".
-                    if (dUData >= dQData && dUData <= dWitch)
+                    if (dUData >= dQData && dUData <= dQDataHigh)
                     {
                         reBool = true;
                     }

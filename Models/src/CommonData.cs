@@ -99,7 +99,7 @@ namespace Models
         /// <summary>
         /// 剩余阅读时间
         /// </summary>
-        public static int remainYpyeTime { get; set; } = 600;
+        public static int remainTypeTime { get; set; } = 600;
 
         /// <summary>
         /// 网站地址

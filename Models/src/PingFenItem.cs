@@ -48,37 +48,37 @@ namespace Models
         {
             Models.PingFenItem pItem = new PingFenItem();
 
-            int tstart, lens;
+            int tstart, tend;
             // The six padding commas guarantee IndexOf always finds a comma, so missing trailing
             // fields become empty strings instead of making Substring throw. For example, "3,5"
             // gives pNo "3", pValue 5 and empty strings for the rest.
-            string tStrHeap = originalItem + ",,,,,,";
+            string tStrPadded = originalItem + ",,,,,,";
             tstart = 0;
-            lens = tStrHeap.IndexOf(',', tstart);
+            tend = tStrPadded.IndexOf(',', tstart);
             //'第一个编号
-            pItem.pNo = tStrHeap.Substring(tstart, lens - tstart);
+            pItem.pNo = tStrPadded.Substring(tstart, tend - tstart);
 
-            tstart = lens + 1;
-            lens = tStrHeap.IndexOf(',', tstart);
+            tstart = tend + 1;
+            tend = tStrPadded.IndexOf(',', tstart);
             // The score field goes through ObjectToInt, so a non-numeric value is turned into an
             // int there rather than by the parser here.
-            pItem.pValue = Common.StringOper.ObjectToInt(tStrHeap.Substring(tstart, lens - tstart));
-            tstart = lens + 1;
-            lens = tStrHeap.IndexOf(',', tstart);
-            pItem.pCompareType = tStrHeap.Substring(tstart, lens - tstart);
-            tstart = lens + 1;
-            lens = tStrHeap.IndexOf(',', tstart);
-            pItem.pRange = tStrHeap.Substring(tstart, lens - tstart);
-            tstart = lens + 1;
-            lens = tStrHeap.IndexOf(',', tstart);
-            pItem.pProperty = tStrHeap.Substring(tstart, lens - tstart);
-            tstart = lens + 1;
-            lens = tStrHeap.IndexOf(',', tstart);
-            pItem.pDescribe = tStrHeap.Substring(tstart, lens - tstart);
+            pItem.pValue = Common.StringOper.ObjectToInt(tStrPadded.Substring(tstart, tend - tstart));
+            tstart = tend + 1;
+            tend = tStrPadded.IndexOf(',', tstart);
+            pItem.pCompareType = tStrPadded.Substring(tstart, tend - tstart);
+            tstart = tend + 1;
+            tend = tStrPadded.IndexOf(',', tstart);
+            pItem.pRange = tStrPadded.Substring(tstart, tend - tstart);
+            tstart = tend + 1;
+            tend = tStrPadded.IndexOf(',', tstart);
+            pItem.pProperty = tStrPadded.Substring(tstart, tend - tstart);
+            tstart = tend + 1;
+            tend = tStrPadded.IndexOf(',', tstart);
+            pItem.pDescribe = tStrPadded.Substring(tstart, tend - tstart);
             // The answer takes everything after the sixth comma, so commas inside the answer are
             // kept. Only the trailing padding commas are stripped.
-            tstart = lens + 1;
-            pItem.pAnswer = Common.StringOper.DelRightChar(tStrHeap.Substring(tstart), ',');
+            tstart = tend + 1;
+            pItem.pAnswer = Common.StringOper.DelRightChar(tStrPadded.Substring(tstart), ',');
             return pItem;
         }
 

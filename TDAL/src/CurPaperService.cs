@@ -22,18 +22,18 @@ namespace TDAL
             // The five lists are split on commas and matched by position; the question-number list
             // drives the paper length.
             List<string> arrayQnolist = new List<string>(parExamination.eQNoList.Split(new char[] { ',' }));//题号列表
-            List<string> arrayClatsslist = new List<string>(parExamination.eClassList.Split(new char[] { ',' }));//类型列表
+            List<string> arrayClasslist = new List<string>(parExamination.eClassList.Split(new char[] { ',' }));//类型列表
             List<string> arrayValuelist = new List<string>(parExamination.eValueList.Split(new char[] { ',' }));//分数列表
             List<string> arrayqTypelist = new List<string>(parExamination.eTypeList.Split(new char[] { ',' }));//题目大类，比如选择题，操作题，填空题等
             List<string> arrayqNumlist = new List<string>(parExamination.eTypeNum.Split(new char[] { ',' }));//题目大类中，各自的个数
 
             // A short class list is padded with its first entry, so an exam naming one class
             // applies it to every question. With "A" and five numbers, the list becomes five "A"s.
-            if (arrayClatsslist.Count < arrayQnolist.Count)
+            if (arrayClasslist.Count < arrayQnolist.Count)
             {
-                for (int m = arrayClatsslist.Count; m < arrayQnolist.Count; m++)
+                for (int m = arrayClasslist.Count; m < arrayQnolist.Count; m++)
                 {
-                    arrayClatsslist.Add(arrayClatsslist[0]);
+                    arrayClasslist.Add(arrayClasslist[0]);
                 }
             }
             // Scores are padded the same way, so a single value such as "2" scores every question
@@ -64,8 +64,8 @@ namespace TDAL
                 mCPaper.qBigClassName = qBigTypeName;
                 mCPaper.qHerNo = qHerType;
                 // The stored number is mapped into the range of the class bank before it is used.
-                mCPaper.qNo = GetTrueqNoByqClass(arrayQnolist[i], arrayClatsslist[i]);
-                mCPaper.qClass = arrayClatsslist[i];
+                mCPaper.qNo = GetTrueqNoByqClass(arrayQnolist[i], arrayClasslist[i]);
+                mCPaper.qClass = arrayClasslist[i];
                 mCPaper.qScore = (float)StringOper.ObjectToNum(arrayValuelist[i]);
                 mCPaper.eNo = parExamination.eNo;
                 mCPaper.uScore = 0;

@@ -15,8 +15,8 @@ namespace TDAL
         /// </summary>
         private string getExamXmlFile()
         {
-            int liceneceDir = 289037;
-            string qReferFile = CommonData.dataPath + "\\zxrditdata\\" + liceneceDir + ".rar";
+            int examFileCode = 289037;
+            string qReferFile = CommonData.dataPath + "\\zxrditdata\\" + examFileCode + ".rar";
             return qReferFile;
         }
 

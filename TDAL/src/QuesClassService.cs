@@ -18,8 +18,8 @@ namespace TDAL
         /// </summary>
         private string getQuesClassXmlFile(int force = 0)
         {
-            int liceneceDir = 289035;
-            string qReferFile = CommonData.dataPath + "\\zxrditdata\\" + liceneceDir + ".rar";
+            int classFileCode = 289035;
+            string qReferFile = CommonData.dataPath + "\\zxrditdata\\" + classFileCode + ".rar";
             return qReferFile;
         }
 
