@@ -31,7 +31,7 @@ namespace BLL
             if (pingResult.Status == System.Net.NetworkInformation.IPStatus.Success)
             {
                 pingStringBld.AppendLine(string.Format(
-                    "Address: {0} ", pingResult.Address.ToString()));
+                    "Address: {0} ", pingResult.Address));
                 pingStringBld.AppendLine(string.Format(
                     "RoundTrip time: {0} ", pingResult.RoundtripTime));
                 pingStringBld.AppendLine(string.Format(
@@ -41,7 +41,7 @@ namespace BLL
                 pingStringBld.AppendLine(string.Format(
                     "Buffer size: {0} ", pingResult.Buffer.Length));
                 pingStringBld.AppendLine("");
-                pingStringBld.AppendLine(string.Format("可以ping通，上面是详情。", pingResult.Buffer.Length));
+                pingStringBld.AppendLine("可以ping通，上面是详情。");
             }
             else if (pingResult.Status == System.Net.NetworkInformation.IPStatus.TimedOut)
             {

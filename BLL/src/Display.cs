@@ -18,7 +18,6 @@ namespace BLL
         /// </summary>
         public static string Report2Rtf(string strTxt)
         {
-            if (strTxt == null) { return ""; }
             if (strTxt == null || strTxt == "") { return ""; }
             string sParBreak = "\\par ";
             StringBuilder sRTF = new StringBuilder();

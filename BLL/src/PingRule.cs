@@ -67,7 +67,6 @@ namespace BLL
             double dDif1;
             double dDif2;
             int icount;
-            string sSearch;
             int iAppearTimes;
             switch (compType)
             {
@@ -378,8 +377,7 @@ namespace BLL
                 case "C9":
                     // The digit bounds how often the whole answer text occurs: A means exactly
                     // that many, B at least, C at most.
-                    sSearch = Convert.ToString(compType.Substring(1, 1));
-                    iTmp = Convert.ToInt16(sSearch);
+                    iTmp = Convert.ToInt16(compType.Substring(1, 1));
                     iAppearTimes = Common.StringOper.AppearTimes(sUAnswer, sQAnswer);
 
                     string sTypeAbc = compType.Substring(0, 1);

@@ -110,7 +110,7 @@ namespace TDAL
             QuesClass curClassInfo = QuesClassService.GetQuesClassInfoByClass(qClass);
 
             int trueqNo = sourceno;
-            int qNumber = StringOper.ObjectToInt(curClassInfo.qNumber);
+            int qNumber = curClassInfo.qNumber;
             // A zero bank size would make the modulo below divide by zero.
             if (qNumber == 0) qNumber = 1000;//为0的话，保险起见，设置一个大数
             if (sourceno > qNumber) trueqNo = sourceno % qNumber;

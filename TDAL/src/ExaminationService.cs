@@ -16,8 +16,7 @@ namespace TDAL
         private string getExamXmlFile()
         {
             int examFileCode = 289037;
-            string qReferFile = CommonData.dataPath + "\\zxrditdata\\" + examFileCode + ".rar";
-            return qReferFile;
+            return CommonData.dataPath + "\\zxrditdata\\" + examFileCode + ".rar";
         }
 
         /// <summary>
@@ -38,14 +37,14 @@ namespace TDAL
                 {
                     //取节点值
                     int kqNo = StringOper.ObjectToInt(XMLHelper.GetSonStringByXpath(qcNode, "eNo"));
-                    string kqName = (XMLHelper.GetSonStringByXpath(qcNode, "eName"));
+                    string kqName = XMLHelper.GetSonStringByXpath(qcNode, "eName");
                     int kqNum = StringOper.ObjectToInt(XMLHelper.GetSonStringByXpath(qcNode, "eNum"));
-                    string kqNoList = (XMLHelper.GetSonStringByXpath(qcNode, "eQNoList"));
-                    string kqClassList = (XMLHelper.GetSonStringByXpath(qcNode, "eClassList"));
-                    string kqValueList = (XMLHelper.GetSonStringByXpath(qcNode, "eValueList"));
+                    string kqNoList = XMLHelper.GetSonStringByXpath(qcNode, "eQNoList");
+                    string kqClassList = XMLHelper.GetSonStringByXpath(qcNode, "eClassList");
+                    string kqValueList = XMLHelper.GetSonStringByXpath(qcNode, "eValueList");
                     int kqTime = StringOper.ObjectToInt(XMLHelper.GetSonStringByXpath(qcNode, "eTime"));
-                    string kqTypeList = (XMLHelper.GetSonStringByXpath(qcNode, "eTypeList"));
-                    string kqTypeNum = (XMLHelper.GetSonStringByXpath(qcNode, "eTypeNum"));
+                    string kqTypeList = XMLHelper.GetSonStringByXpath(qcNode, "eTypeList");
+                    string kqTypeNum = XMLHelper.GetSonStringByXpath(qcNode, "eTypeNum");
 
                     Examination kqInfo = new Examination();
 
@@ -106,7 +105,7 @@ namespace TDAL
             Exam0.eNo = uDetail.uDNo;
             Exam0.eName = uDetail.uName;
             // The question count is the number of commas plus one, so "3,7,9" gives 3.
-            Exam0.eNum = (StringOper.AppearTimes(uDetail.uQNoList, ',') + 1);
+            Exam0.eNum = StringOper.AppearTimes(uDetail.uQNoList, ',') + 1;
             Exam0.eQNoList = uDetail.uQNoList;
             Exam0.eClassList = uDetail.uClass;
 

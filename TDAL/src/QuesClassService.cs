@@ -19,8 +19,7 @@ namespace TDAL
         private string getQuesClassXmlFile(int force = 0)
         {
             int classFileCode = 289035;
-            string qReferFile = CommonData.dataPath + "\\zxrditdata\\" + classFileCode + ".rar";
-            return qReferFile;
+            return CommonData.dataPath + "\\zxrditdata\\" + classFileCode + ".rar";
         }
 
 
@@ -344,7 +343,7 @@ namespace TDAL
                     int qNo = StringOper.ObjectToInt(qno);
                     if (qNo == 0) continue;
                     Question q = IsChoiceQues(qc.qClass) ? QuestionService.GetChoiceByQnoClassXml(qc.qClass, qNo)
-                        : (Question)QuestionService.GetOprationInfoNoFile(qc.qClass, qNo) ?? new Question();
+                        : QuestionService.GetOprationInfoNoFile(qc.qClass, qNo) ?? new Question();
                     qlist.Add(new SignQuesSim() { qNo = qNo, qClass = qc.qClass, qCName = qc.qCName, qTitle = q.qTitle, qDescription = q.qDescription });
                 }
             }
